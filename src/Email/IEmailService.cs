@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Platform.Mail
+{
+	public interface IEmailService
+	{
+		Task SendEmailAsync(string username, string email, string subject, string message, string html);
+	}
+}
