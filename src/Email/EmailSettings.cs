@@ -5,34 +5,42 @@ namespace Platform.Mail
 		public string Domain
 		{
 			get;
+			set;
 		}
 		public string Server
 		{
 			get;
+			set;
 		}
 		public int Port
 		{
 			get;
+			set;
 		}
 		public string SenderAddress
 		{
 			get;
+			set;
 		}
 		public string SenderName
 		{
 			get;
+			set;
 		}
 		public string Username
 		{
 			get;
+			set;
 		}
 		public string Password
 		{
 			get;
+			set;
 		}
 		public bool SSL
 		{
 			get;
+			set;
 		}
 	}
 }
