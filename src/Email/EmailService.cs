@@ -48,6 +48,8 @@ namespace Platform.Mail
             {
                 client.LocalDomain = _Domain;
                 await client.ConnectAsync(_Server, _Port, _SSL ? SecureSocketOptions.Auto : SecureSocketOptions.None);
+                if (!string.IsNullOrEmpty(_Username))
+                    await client.AuthenticateAsync(_Username, _Password);
                 await client.SendAsync(message);
                 await client.DisconnectAsync(true);
             }
