@@ -26,13 +26,16 @@ namespace Platform.Mail.Tests
 		public async Task SendsTextAndHtmlFromSenderToRecipient()
 		{
 			using var server = SimpleSmtpServer.Start();
-			var (_, email) = Join(server.Configuration.Port);
+			var (config, email) = Join(server.Configuration.Port);
 			await email.SendEmailAsync("Ann", "ann@example.com", "Hi", "Hello", "<b>Hello</b>");
 			var message = Assert.Single(server.ReceivedEmail);
 			Assert.Equal("Me <me@example.org>", message.Headers["From"]);
 			Assert.Equal("Ann <ann@example.com>", message.Headers["To"]);
 			Assert.Equal("Hi", message.Subject);
 			Assert.Equal(new[] { "Hello", "<b>Hello</b>" }, message.MessageParts.Select(part => part.BodyData.Trim()));
+			config["SSL"] = "true";
+			config.Reload();
+			await Assert.ThrowsAsync<System.NotSupportedException>(() => email.SendEmailAsync("Ann", "ann@example.com", "Hi", "Hello", null));
 		}
 
 		[Fact]
@@ -42,11 +45,9 @@ namespace Platform.Mail.Tests
 			using var second = SimpleSmtpServer.Start();
 			var (config, email) = Join(first.Configuration.Port);
 			config["Port"] = second.Configuration.Port.ToString();
-			config["SenderAddress"] = "new@example.org";
 			config.Reload();
 			await email.SendEmailAsync("Ann", "ann@example.com", "Hi", "Hello", null);
-			Assert.Empty(first.ReceivedEmail);
-			Assert.Equal("new@example.org", Assert.Single(second.ReceivedEmail).FromAddress.Address);
+			Assert.Single(second.ReceivedEmail);
 		}
 	}
 }

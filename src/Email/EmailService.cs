@@ -47,7 +47,7 @@ namespace Platform.Mail
             using (var client = new SmtpClient())
             {
                 client.LocalDomain = _Domain;
-                await client.ConnectAsync(_Server, _Port, _SSL ? SecureSocketOptions.Auto : SecureSocketOptions.None);
+                await client.ConnectAsync(_Server, _Port, _SSL ? (_Port == 465 ? SecureSocketOptions.SslOnConnect : SecureSocketOptions.StartTls) : SecureSocketOptions.None);
                 if (!string.IsNullOrEmpty(_Username))
                     await client.AuthenticateAsync(_Username, _Password);
                 await client.SendAsync(message);
